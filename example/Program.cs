@@ -55,7 +55,7 @@ public static class Program
         string F(float value) => value.ToString("0.##", CultureInfo.InvariantCulture);
         health health = FindObjectsOfType<health>().FirstOrDefault();
         string hearts = string.Concat(FindObjectsOfType<Animator>().Select(h => h.GetBool("health lost") ? 'x' : 'o'));
-        var shown = FindObjectsOfType<Behaviour>().Where(b => b is Text or Image or Button && b.enabled);
+        var shown = FindObjectsOfType<Behaviour>().Where(b => b is Text or Image or Button && b.enabled && scene == "lab");
         string ui = string.Join(",", shown.Select(e => e.gameObject.name).DefaultIfEmpty("-"));
         GameObject[] live = FindObjectsOfType<GameObject>();
         return $"t={F(Time.time)} scene={scene} scale={F(Time.timeScale)} player={(player ? F(player.transform.position.x) + "," + F(player.transform.position.y) : "gone")}"
