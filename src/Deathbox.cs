@@ -20,8 +20,8 @@ public class Deathbox : MonoBehaviour
         {
             // Any collider entering the trigger is moved, not only the player.
             transform.position = respawnPoint; // Set the position of that object to the respawn point
-            transform1.rotation = new Quaternion(0f, 0f, 0f, 0f);
-            transform2.rotation = new Quaternion(0f, 0f, -90f, 0f);
+            transform1.rotation = Quaternion.identity;
+            transform2.rotation = Quaternion.Euler(0f, 0f, -90f);
 
         }
     }

@@ -67,9 +67,12 @@ public struct Quaternion
         get
         {
             float n = (float)Math.Sqrt(x * x + y * y + z * z + w * w);
-            return n == 0f ? identity : new Quaternion(x / n, y / n, z / n, w / n);
+            return new Quaternion(x / n, y / n, z / n, w / n);
         }
     }
+
+    // Degrees; the scripts turn about z alone.
+    public static Quaternion Euler(float x, float y, float z) => new Quaternion(0f, 0f, (float)Math.Sin(z * Math.PI / 360), (float)Math.Cos(z * Math.PI / 360));
 
     // The rotation whose z axis is forward and whose y axis leans toward upwards.
     public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)

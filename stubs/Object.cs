@@ -110,7 +110,7 @@ public class Transform : Component
         set => localPosition = value;
     }
 
-    // What is set is normalized; a zero rotation becomes identity.
+    // What is set is normalized.
     public Quaternion rotation
     {
         get => parent == null ? localRotation : parent.rotation * localRotation;

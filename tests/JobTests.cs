@@ -222,7 +222,7 @@ public class JobTests
         Near(-4f, 0f, Player.transform.position);
         Near(-4f, 0f, bolt.transform.position);
         Assert.Equal(Quaternion.identity, Player.transform.rotation);
-        Assert.Equal(new Quaternion(0f, 0f, -1f, 0f), Find<turret>().transform.rotation);
+        Near(1f, 0f, Find<turret>().transform.up);
     }
 
     [Fact]
