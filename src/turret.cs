@@ -23,9 +23,9 @@ public class turret : MonoBehaviour
         // Once the player object is destroyed, Unity's null check stops both aiming and firing.
         if (player != null)
         {
-            Quaternion relotation = Quaternion.LookRotation(player.transform.position - transform.position, transform.TransformDirection(Vector3.up));
+            Quaternion lookRotation = Quaternion.LookRotation(player.position - transform.position, transform.TransformDirection(Vector3.up));
             // Keeping only the z and w parts turns the turret within the 2D plane.
-            transform.rotation = new Quaternion(0, 0, relotation.z, relotation.w);
+            transform.rotation = new Quaternion(0, 0, lookRotation.z, lookRotation.w);
 
 
 
@@ -33,18 +33,18 @@ public class turret : MonoBehaviour
             {
                 // firerate is shots per second, so 5 gives one shot every 0.2 seconds.
                 timetoshoot = Time.time + 1f / firerate;
-                Shooting1();
+                Shoot();
             }
         }
 
 
     }
 
-    void Shooting1()
+    void Shoot()
     {
-        GameObject bullet1 = Instantiate(boltprefab, firePoint1.position, firePoint1.rotation) as GameObject;
-        Rigidbody2D rb1 = bullet1.GetComponent<Rigidbody2D>();
+        GameObject bolt = Instantiate(boltprefab, firePoint1.position, firePoint1.rotation);
+        Rigidbody2D rb = bolt.GetComponent<Rigidbody2D>();
         // Impulse applies bulletforce all at once along the fire point's up axis.
-        rb1.AddForce(firePoint1.up * bulletforce, ForceMode2D.Impulse);
+        rb.AddForce(firePoint1.up * bulletforce, ForceMode2D.Impulse);
     }
 }
