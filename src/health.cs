@@ -27,7 +27,7 @@ public class health : MonoBehaviour
         // Healing adds without limit, so the value is capped here once per frame.
         if (currentHealth > maxhealth)
         {
-            currentHealth = maxhealth + 0;
+            currentHealth = maxhealth;
         }
         // Destroy takes effect at the end of the frame, so the UI below is still enabled this
         // frame.
