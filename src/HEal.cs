@@ -10,7 +10,7 @@ public class HEal : MonoBehaviour
         if (health != null)
         {
             // There is no cap here; health.Update clamps currentHealth to maxhealth.
-            health.currentHealth = health.currentHealth + (heal);
+            health.currentHealth = health.currentHealth + heal;
             Destroy(gameObject);
         }
         else
